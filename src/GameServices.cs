@@ -16,10 +16,10 @@ public class GameServices : MonoBehaviour {
 		}
 		else if (gameServices != this){
 			Destroy (gameObject);
+			return;
 		}
 
-		// Runs even on a duplicate that was just destroyed, so each extra instance subscribes the
-		// handler again and starts another connect.
+		// Only the kept instance subscribes the handler and connects; a duplicate has returned above.
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 		SA_Singleton<GooglePlayConnection>.Instance.Connect ();
 

@@ -90,7 +90,7 @@ public class PlayUI : MenuUI {
 		// gameplay as loaded from this frame on.
 		MainMenuUI.gamePlayLoaded = false;
 		
-		AsyncOperation ao = Application.LoadLevelAdditiveAsync("GamePlay_UI");
+		AsyncOperation ao = Application.LoadLevelAdditiveAsync("Gameplay_UI");
 		Loading.loadingBar = ao;
 		Loading.activate = true;
 		MainMenuUI.gamePlayLoaded = true;
