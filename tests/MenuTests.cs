@@ -79,14 +79,14 @@ public class MenuTests : Session {
 	[Fact]
 	public void GameServicesSignInScoreAndAchievements() {
 		ObscuredPrefs.SetInt("Score", 7);
+		ObscuredPrefs.SetInt("SemuaCompleted", 99);
 		Launch();
 		Assert.Contains("score 7 submitted to YOUR_LEADERBOARD_ID", Log);
 		Do("click ButtonLeaderboard", "click ButtonAchievement");
 		Assert.Contains("leaderboard YOUR_LEADERBOARD_ID, best 7", Log);
 		Assert.Contains("Google Play: achievements []", Log);
 
-		ObscuredPrefs.SetInt("SemuaCompleted", 100);
-		GameServices.gameServices.CheckAchievement();
+		Do("click ButtonPlay", "click Level_1", "answer circle");
 		Assert.Contains("YOUR_ACHIEVEMENT_25_ID unlocked", Log);
 		Assert.Contains("YOUR_ACHIEVEMENT_100_ID unlocked", Log);
 		Assert.DoesNotContain("YOUR_ACHIEVEMENT_200_ID", Log);
