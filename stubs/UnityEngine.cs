@@ -48,14 +48,7 @@ namespace UnityEngine {
 			Object r;
 			if((object)o != null && map.TryGetValue(o, out r)) return r;
 			Events.UnityEvent e = value as Events.UnityEvent;
-			if(e != null) return e.Copy(map);
-			Object[] a = value as Object[];
-			if(a != null) {
-				a = (Object[])a.Clone();
-				for(int i = 0; i < a.Length; i++) a[i] = (Object)Remap(a[i], map);
-				return a;
-			}
-			return value;
+			return e != null ? e.Copy(map) : value;
 		}
 
 		internal Object Copy() {
@@ -81,10 +74,6 @@ namespace UnityEngine {
 
 		public static implicit operator bool(Object o) {
 			return o != null;
-		}
-
-		public override string ToString() {
-			return name;
 		}
 	}
 
@@ -244,7 +233,7 @@ namespace UnityEngine {
 		internal static KeyCode? key;
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool building;
 
 		public static void RegisterScene(string name, Action build) {
@@ -336,13 +325,13 @@ namespace UnityEngine {
 		/// </summary>
 		public static object Call(object target, string method, object argument) {
 			int count = argument == null ? 0 : 1;
-			string key = target.GetType().FullName + "." + method + count;
+			var signature = (target.GetType(), method, count);
 			MethodInfo m;
-			if(!methods.TryGetValue(key, out m)) {
+			if(!methods.TryGetValue(signature, out m)) {
 				for(Type t = target.GetType(); m == null && t != null; t = t.BaseType)
 					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 						.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
-				methods[key] = m;
+				methods[signature] = m;
 			}
 			if(m == null) return null;
 			try {
