@@ -307,11 +307,12 @@ namespace UnityEngine {
 				foreach(Component c in o.components.ToArray()) {
 					MonoBehaviour b = c as MonoBehaviour;
 					if((object)b == null) continue;
-					if(!b.awake && !b.destroyed && o.activeInHierarchy) {
+					bool active = !b.destroyed && o.activeInHierarchy;
+					if(active && !b.awake) {
 						b.awake = true;
 						Call(b, "Awake", null);
 					}
-					bool on = !b.destroyed && o.activeInHierarchy && b.enabled;
+					bool on = active && !b.destroyed && b.enabled;
 					if(on != b.on) {
 						b.on = on;
 						Call(b, on ? "OnEnable" : "OnDisable", null);
@@ -323,7 +324,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// Calls a method by name, as the engine sends messages and button events; what it throws is logged.
 		/// </summary>
-		public static object Call(object target, string method, object argument) {
+		internal static object Call(object target, string method, object argument) {
 			int count = argument == null ? 0 : 1;
 			var signature = (target.GetType(), method, count);
 			MethodInfo m;
