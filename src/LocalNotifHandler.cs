@@ -24,4 +24,8 @@ public class LocalNotifHandler : MonoBehaviour {
 	void Update () {
 	
 	}
+
+	void OnDestroy () {
+		SA_Singleton<AndroidNotificationManager>.instance.OnNotificationIdLoaded -= OnNotificationIdLoaded;
+	}
 }

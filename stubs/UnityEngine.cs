@@ -19,7 +19,7 @@ namespace UnityEngine {
 			if(!obj) return;
 			GameObject go = obj as GameObject;
 			if((object)go != null) {
-				go.Kill();
+				go.Kill(true);
 				go.SetParent(null);
 			} else {
 				obj.destroyed = true;
@@ -138,10 +138,14 @@ namespace UnityEngine {
 			if((object)p != null) p.children.Add(this);
 		}
 
-		internal void Kill() {
+		internal void Kill(bool message) {
 			destroyed = true;
-			foreach(Component c in components) c.destroyed = true;
-			foreach(GameObject child in children) child.Kill();
+			foreach(Component c in components) {
+				MonoBehaviour b = c as MonoBehaviour;
+				if(message && (object)b != null && b.awake) Engine.Call(b, "OnDestroy", null);
+				c.destroyed = true;
+			}
+			foreach(GameObject child in children) child.Kill(message);
 		}
 
 		internal GameObject Clone(Dictionary<Object, Object> map) {
@@ -254,7 +258,7 @@ namespace UnityEngine {
 		/// Drops every object, coroutine and load without messages, as a new start of the program.
 		/// </summary>
 		public static void Reset() {
-			foreach(GameObject o in objects) o.Kill();
+			foreach(GameObject o in objects) o.Kill(false);
 			objects.Clear();
 			routines.Clear();
 			loads.Clear();

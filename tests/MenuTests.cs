@@ -116,6 +116,10 @@ public class MenuTests : Session {
 		Launch(3);
 		Assert.Equal(100, Pref("Coin"));
 		Assert.Contains("Toast: Coin add 50", Log);
+
+		Application.LoadLevel("MainMenu");
+		Engine.Run(1f);
+		Assert.Equal(2, Regex.Matches(Log, "Coin add 50").Count);
 	}
 
 	[Fact]
