@@ -1,6 +1,6 @@
 // Stand-in for the game engine (UnityEngine), which can't be had here: objects and components, the
-// messages (Awake, OnEnable, Start, Update, OnDisable), coroutines and scene loads, enough for the
-// scripts of src/ to run. No rendering, no physics, no audio output. Engine is the part the start
+// messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy), coroutines and scene loads, enough
+// for the scripts of src/ to run. No rendering, no physics, no audio output. Engine is the part the start
 // (example/) and the tests drive: scene builders, frames, keys and a clean start.
 using System;
 using System.Collections;
@@ -316,7 +316,7 @@ namespace UnityEngine {
 						b.awake = true;
 						Call(b, "Awake", null);
 					}
-					bool on = active && !b.destroyed && b.enabled;
+					bool on = active && b.enabled;
 					if(on != b.on) {
 						b.on = on;
 						Call(b, on ? "OnEnable" : "OnDisable", null);
