@@ -17,10 +17,8 @@ public class WordDatabase : MonoBehaviour {
 		// Sprites are sorted numerically by the texture-name prefix before the first underscore,
 		// so "10_" follows "9_". A name without an underscore, or with a non-numeric prefix,
 		// throws.
-		var result = (from go in Resources.LoadAll<Sprite>("Level" + Game_Handler.currentLevel) select go).
-			OrderBy(go => getNumber(go.texture.name.ToString())).ToArray();
-
-		image = result;
+		image = (from go in Resources.LoadAll<Sprite>("Level" + Game_Handler.currentLevel) select go).
+			OrderBy(go => getNumber(go.texture.name)).ToArray();
 
 		for(int i = 0 ; i < image.Length ;i ++)
 		{
