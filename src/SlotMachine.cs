@@ -82,9 +82,6 @@ public class SlotMachine : MonoBehaviour {
 		coinGet = arraySlot[indexSlotSel];
 
 		jumlahSpin++;
-		
-		
-		coinGet = arraySlot[indexSlotSel];
 
 	}
 
