@@ -28,9 +28,8 @@ public class GameServices : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Looks the object up by its scene name, so the GameObject must be named exactly
-		// "GameServices"; this local hides the static field of the same name.
-		GameServices gameServices = GameObject.Find ("GameServices").GetComponent<GameServices> ();
-		gameServices.SubmitScore ();
+		// "GameServices".
+		GameObject.Find ("GameServices").GetComponent<GameServices> ().SubmitScore ();
 	}
 	
 	// Update is called once per frame
