@@ -49,15 +49,15 @@ public class GetCoinUI : MonoBehaviour {
 		}
 	}
 
-	public void activatePanel(bool panel){
-		buttonBGFree.GetComponent<Image>().enabled = panel;
-		buttonBGFree.GetComponentInChildren<Button>().interactable = !panel;
-		freePanel.SetActive (panel);
+	public void activatePanel(bool free){
+		buttonBGFree.GetComponent<Image>().enabled = free;
+		buttonBGFree.GetComponentInChildren<Button>().interactable = !free;
+		freePanel.SetActive (free);
 
-		buttonBGBuy.GetComponent<Image>().enabled = !panel;
-		buttonBGBuy.GetComponentInChildren<Button>().interactable = panel;
-		buyPanel.SetActive (!panel);
-		if (!panel) {
+		buttonBGBuy.GetComponent<Image>().enabled = !free;
+		buttonBGBuy.GetComponentInChildren<Button>().interactable = free;
+		buyPanel.SetActive (!free);
+		if (!free) {
 			//Ad banner hide
 			GameObject.Find ("AdHandler").GetComponent<AdHandler> ().HideBanner ();
 		} else {
