@@ -5,10 +5,10 @@ public class LocalNotifHandler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		List<LocalNotificationTemplate> not = SA_Singleton<AndroidNotificationManager>.instance.LoadPendingNotifications(false);
+		List<LocalNotificationTemplate> pending = SA_Singleton<AndroidNotificationManager>.instance.LoadPendingNotifications(false);
 		SA_Singleton<AndroidNotificationManager>.instance.OnNotificationIdLoaded +=  OnNotificationIdLoaded;
 		SA_Singleton<AndroidNotificationManager>.instance.LocadAppLaunchNotificationId();
-		if(not.Count == 0){
+		if(pending.Count == 0){
 			SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("Logo Quiz 2", "You get 50 coins, Play now" ,259200);
 		}
 	}
