@@ -129,7 +129,6 @@ public static class Program {
 	}
 
 	static void BuildMainMenu() {
-		clickSound = null;
 		GameObject scripts = Node("Scripts", null);
 		MainMenuUI menu = scripts.AddComponent<MainMenuUI>();
 		GlobalValue values = scripts.AddComponent<GlobalValue>();
